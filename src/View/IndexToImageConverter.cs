@@ -1,0 +1,77 @@
+using System;
+using System.Windows.Data;
+using System.Windows.Media.Imaging;
+using Calculator.Properties;
+using System.Windows.Media;
+
+namespace Calculator.View
+{
+  [ValueConversion(typeof (int), typeof (BitmapImage))]
+  public class IndexToImageConverter : IValueConverter
+  {
+    public static BitmapImage YardImage;
+    public static BitmapImage CorridorImage;
+    public static BitmapImage StreetImage;
+    public static BitmapImage ProdectionImage;
+    public static VisualBrush NoTextImage;
+
+    /// <summary>
+    /// The images are static, so every new instance reloads them for all converters sharing these
+    /// fields.
+    /// </summary>
+    public IndexToImageConverter()
+    {
+      IndexToImageConverter.YardImage = new BitmapImage(new Uri("pack://application:,,,/Resources/house.jpg"));
+      IndexToImageConverter.CorridorImage = new BitmapImage(new Uri("pack://application:,,,/Resources/corridor.jpg"));
+      IndexToImageConverter.StreetImage = new BitmapImage(new Uri("pack://application:,,,/Resources/street.jpg"));
+      IndexToImageConverter.ProdectionImage = new BitmapImage(new Uri("pack://application:,,,/Resources/production.jpg"));
+      IndexToImageConverter.NoTextImage = new VisualBrush();
+      System.Windows.Controls.Label label = new System.Windows.Controls.Label();
+      label.Content = (object) "Изображение сцены";
+      // The size is 1 because the VisualBrush stretches the label to fill whatever it paints.
+      label.FontSize = 1.0;
+      label.FontStyle = System.Windows.FontStyles.Oblique;
+      label.FontFamily = new FontFamily("Times NewRoman");
+      label.Foreground = (System.Windows.Media.Brush) new SolidColorBrush(System.Windows.Media.Colors.Black);
+      IndexToImageConverter.NoTextImage.Visual = (System.Windows.Media.Visual) label;
+    }
+
+    public bool IsBorder { get; set; }
+
+    public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+    {
+      int num = (int) value;
+      // In border mode only index -1, meaning no scene, gets the placeholder text. Any other index
+      // gets no border brush.
+      if (this.IsBorder)
+      {
+        if (num != -1)
+          return (object) null;
+        return (object) IndexToImageConverter.NoTextImage;
+      }
+      // Scene indexes 0 to 3 pick an image. Anything else shows none.
+      switch (num)
+      {
+        case 0:
+          return (object) IndexToImageConverter.YardImage;
+
+        case 1:
+          return (object) IndexToImageConverter.CorridorImage;
+
+        case 2:
+          return (object) IndexToImageConverter.StreetImage;
+
+        case 3:
+          return (object) IndexToImageConverter.ProdectionImage;
+
+        default:
+          return (object) null;
+      }
+    }
+
+    public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+    {
+      return (object) null;
+    }
+  }
+}

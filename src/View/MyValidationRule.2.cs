@@ -1,0 +1,124 @@
+using System;
+using System.Globalization;
+using System.Windows.Controls;
+using System.Text.RegularExpressions;
+
+namespace Calculator.View
+{
+    public class ValidEventArgs :EventArgs
+    {
+        public bool IsError { get; set; }
+        public ValidEventArgs()
+        {
+            IsError = false;
+        }
+        public ValidEventArgs(Boolean HasError)
+        {
+            IsError = HasError;
+        }
+    }
+    /// <summary>
+    /// Правило для управления Validation для TexBox и комбобоксов(boolean-флаг)
+    /// </summary>
+    public class MyValidationRule : ValidationRule
+    {
+        public uint Maximum { get; set; }
+
+        public bool IsComboBox { get; set; }
+
+        public int Index { get; set; }
+
+        #region static
+
+        /// <summary>
+        /// One static handler serves every rule instance, so each Validate call reports to all
+        /// subscribers.
+        /// </summary>
+        static ErrorDelegate handler;
+
+        public static event ErrorDelegate OnValidate
+        {
+            add { handler = (ErrorDelegate)System.Delegate.Combine(handler, value); }
+            remove { handler = (ErrorDelegate)System.Delegate.Remove(handler, value); }
+        }
+
+        static MyValidationRule()
+        {
+            // The no-op subscriber keeps handler non-null, so the calls in Validate need no null
+            // check.
+            OnValidate += new ErrorDelegate(GagOnValidateFail);
+        }
+
+        static void GagOnValidateFail(object sender, ValidEventArgs e)
+        {
+
+        }
+
+
+
+        #endregion
+
+
+        public override ValidationResult Validate(object value, CultureInfo cultureInfo)
+        {
+
+            // A null value counts as valid.
+            if (value == null)
+            {
+                handler(this, new ValidEventArgs());
+                return new ValidationResult(true, null);
+            }
+            string val = value.ToString();
+            string error1 = "Пожалуйста, выбирите из списка!";
+            string error2 = "Пожалуйста, введите значение.";
+            string error3 = "Пожалуйста, введите целочисленное и положительное значение!";
+            string error4 = String.Format("Значение должно быть больше 0 и меньше {0}", Maximum);
+            if (val == null)
+            {
+                handler(this, new ValidEventArgs());
+                return new ValidationResult(true, null);
+
+            }
+            if (val == "")
+            {
+                ValidationResult result = IsComboBox ? new ValidationResult(false, error1) : new ValidationResult(false, error2);
+                handler(this, new ValidEventArgs(true));
+                return result;
+            }
+
+            UInt32 user;
+            bool r = UInt32.TryParse(val, out user);
+            // Combo boxes skip the numeric checks; any non-empty value passes.
+            if (!IsComboBox)
+            {
+                if (!r)
+                {
+                    // Digits with an optional minus are an integer that UInt32 rejected, such as
+                    // "-5", and get the range message. Anything else, such as "abc" or "1.5", gets
+                    // the integer message.
+                    Regex risNumber = new Regex(@"^(-?\d+)$");
+                    ValidationResult result = risNumber.IsMatch(val) ? new ValidationResult(false, error4) : new ValidationResult(false, error3);
+                    handler(this, new ValidEventArgs(true));
+                    return result;
+                }
+                else
+                {
+                    // The accepted range is 1..Maximum-1. With Maximum 100, values 1..99 pass. A
+                    // Maximum of 0 or 1 rejects every value.
+                    if (user <= 0 || user >= Maximum)
+                    {
+                        handler(this, new ValidEventArgs(true));
+                        return new ValidationResult(false, error4);
+                    }
+                }
+            }
+
+            // Every return path reports to the handler first; IsError is true only on failure.
+            handler(this, new ValidEventArgs());
+            return new ValidationResult(true, null);
+
+
+
+        }
+    }
+}
