@@ -10,7 +10,7 @@ namespace Calculator
     /// Uses the enum member's DescriptionAttribute text and falls back to the member name when it
     /// has none.
     /// </summary>
-    public static string GetCustomDescription(object objEnum)
+    public static string GetCustomDescription(this object objEnum)
     {
       DescriptionAttribute[] descriptionAttributeArray = (DescriptionAttribute[]) objEnum.GetType().GetField(objEnum.ToString()).GetCustomAttributes(typeof (DescriptionAttribute), false);
       if (descriptionAttributeArray.Length <= 0)
@@ -41,6 +41,16 @@ namespace Calculator
         }
       }
       return (object) null;
+    }
+
+    /// <summary>
+    /// True when the description names the member Yes (twoStream.Yes); false for any other
+    /// member or for text that names none.
+    /// </summary>
+    public static bool EnumValueToBool(string description, System.Type EnumType)
+    {
+      object obj = ReflectionHelpers.StringToEnum(description, EnumType);
+      return obj != null && obj.ToString() == "Yes";
     }
   }
 }

@@ -117,22 +117,22 @@ namespace Calculator.Model
 
             // && binds tighter than ||, so this reads as (Const and Server) or (Const and
             // WorkStation).
-            if (Record == typeRecord.Const && View == Display.Server || Record == typeRecord.Const && View == Display.WorkStation)
+            if (Record == typeRecord.Const && View == Display.ServerWithDisplay || Record == typeRecord.Const && View == Display.WorkStation)
             {
                 return CountCamers * ConstView;
             }
-            if (Record == typeRecord.Detector && View == Display.Server || Record == typeRecord.Detector && View == Display.WorkStation)
+            if (Record == typeRecord.Detector && View == Display.ServerWithDisplay || Record == typeRecord.Detector && View == Display.WorkStation)
             {
                 return CountCamers * DetectorView;
             }
 
-            if (Record == typeRecord.OnlyView && View == Display.Server || Record == typeRecord.OnlyView && View == Display.WorkStation)
+            if (Record == typeRecord.WithOutRecord && View == Display.ServerWithDisplay || Record == typeRecord.WithOutRecord && View == Display.WorkStation)
             {
                 return CountCamers * OnlyView;
             }
 
             // View-only cameras cost OnlyView whatever the display.
-            if (Record == typeRecord.OnlyView && View == Display.ServerWithOutDisplay)
+            if (Record == typeRecord.WithOutRecord && View == Display.ServerWithOutDisplay)
             {
                 return CountCamers * OnlyView;
             }
@@ -177,7 +177,7 @@ namespace Calculator.Model
                     stat.SetParam(Fps, Groups[i].Param.SceneID,
                         Groups[i].Param.CodecID, 
                         Groups[i].Param.CamerasDetector.Equals(ReflectionHelpers.GetCustomDescription(CameraDetector.HardCameraDetector))?1:0,
-                        Groups[i].Param.TypeRecord ?? typeRecord.Const, Groups[i].Param.View ?? Display.Server,
+                        Groups[i].Param.TypeRecord ?? typeRecord.Const, Groups[i].Param.View ?? Display.ServerWithDisplay,
                         Groups[i].Param.Resolution);
 
                     // Processors.IndexOf below matches by name through Processor.Equals. A name
@@ -379,7 +379,7 @@ namespace Calculator.Model
                 {
                     // GroupID indexes the sorted pair list. A missing record type and view default
                     // to Const and Server.
-                    ram += GetNeedMemory(element.Count, UnionGroups[element.GroupID].Group.Param.TypeRecord ?? typeRecord.Const, UnionGroups[element.GroupID].Group.Param.View ?? Display.Server);
+                    ram += GetNeedMemory(element.Count, UnionGroups[element.GroupID].Group.Param.TypeRecord ?? typeRecord.Const, UnionGroups[element.GroupID].Group.Param.View ?? Display.ServerWithDisplay);
                 }
                 if (ram >= needRAM)
                 {

@@ -74,7 +74,7 @@ namespace Calculator.Model
                 String rec = ((int)_record).ToString();
                 // Server and WorkStation count as display mode "1"; every other mode counts as
                 // "0".
-                String view = ((_view == Display.Server) || (_view == Display.WorkStation) )?"1":"0";
+                String view = ((_view == Display.ServerWithDisplay) || (_view == Display.WorkStation) )?"1":"0";
                 // An inside detector forces record code "1", whatever the recording type is.
                 if (_InsideDetector == 1) rec = "1";
                 if (col[5] == rec) n++;
