@@ -85,12 +85,15 @@ namespace Calculator.Model
             findSolutionForGroups.Find(_groups, new Stata());
             for (int i = 0; i < findSolutionForGroups.Systems.Count; i++)
             {
-                // The cast applies to _DiskSpace before the division, so the fraction is dropped.
-                // With 10.7 and 3 systems, kk = 3, the remainder is 1, and every system gets 4.
-                // With no systems the loop never runs, so nothing is divided by zero.
-                int kk = (int)_DiskSpace / findSolutionForGroups.Systems.Count;
+                // Each variant is a whole alternative, so the total is split over that variant's
+                // own computers and HardDiskSpace is the disk of one of them, rounded up. The cast
+                // applies to _DiskSpace before the division, so the fraction is dropped: 10.7 on 3
+                // computers gives kk = 3, the remainder is 1, and each computer gets 4. A variant
+                // with no computer keeps the whole total.
+                int count = Math.Max(findSolutionForGroups.Systems[i].CountSystem, 1);
+                int kk = (int)_DiskSpace / count;
 
-                double md = (int)_DiskSpace - kk * findSolutionForGroups.Systems.Count;
+                double md = (int)_DiskSpace - kk * count;
                 findSolutionForGroups.Systems[i].HardDiskSpace = md == 0 ? kk : kk + 1;
                 // Results are appended; earlier systems stay unless Clear was called before.
                 _systems.Add(findSolutionForGroups.Systems[i]);
