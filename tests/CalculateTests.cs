@@ -22,6 +22,8 @@ namespace Calculator.Tests
             vm.OnEndSolve += () => { };
             vm.OnNoResultAfterSolve += (s, e) => { };
             vm.OnErrorInput += () => { };
+            vm.OnAddGroup += (s, e) => { };
+            vm.OnClearUI += (s, e) => { };
             return vm;
         }
 

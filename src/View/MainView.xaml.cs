@@ -165,7 +165,8 @@ namespace Calculator.View
 
         void OnDeleteGroup(object sender, ClearEventArgs e)
         {
-            if (MessageBox.Show(Properties.Resources.QuestDelOneGroup, "Удаление", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+            // The question names the group by its number in the grid, counted from 1.
+            if (MessageBox.Show(String.Format(Properties.Resources.QuestDelOneGroup, e.Index + 1), "Удаление", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
             {
                 // Setting Cansel tells the view model to keep the group when the user does not
                 // answer Yes.
