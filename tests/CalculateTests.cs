@@ -44,18 +44,24 @@ namespace Calculator.Tests
             g.TextFormFactor = form.GetCustomDescription();
         }
 
+        // Двор, H.264, 1920 X 1080: кадр 25920 байт, заголовок 97 байт; 24 часа в сутки;
+        // второй поток 720 X 576: кадр 5184 байт с тем же заголовком
+        private static CalculatorViewModel SolveOneGroup()
+        {
+            var vm = NewViewModel();
+            Fill(vm.Groups[0], 0, 1, "1920 X 1080", 25, 16, CameraDetector.NoCameraDetector, typeRecord.Const, 30,
+                Display.ServerWithDisplay, twoStream.Yes, formFactor.Server1U);
+            vm.SolveCommand.Execute(null);
+            return vm;
+        }
+
         [Fact]
         public void SolveGivesTrafficDiskVariantsAndConfiguration()
         {
-            var vm = NewViewModel();
-            // Двор, H.264, 1920 X 1080: кадр 25920 байт, заголовок 97 байт; 24 часа в сутки
-            Fill(vm.Groups[0], 0, 1, "1920 X 1080", 25, 16, CameraDetector.NoCameraDetector, typeRecord.Const, 30,
-                Display.ServerWithDisplay, twoStream.No, formFactor.Server1U);
-
-            vm.SolveCommand.Execute(null);
+            var vm = SolveOneGroup();
 
             double bytes = 25.0 * (25920 + 97) * 16;
-            Assert.Equal(bytes * 8 / Mega, vm.NetworkTraffic.Value, 6);
+            Assert.Equal((bytes + 25.0 * (5184 + 97) * 16) * 8 / Mega, vm.NetworkTraffic.Value, 6);
             Assert.Equal(bytes * 3600 * 24 * 30 / Mega, vm.DiskSpace.Value, 3);
             Assert.Equal(3, vm.Systems.Count);
             foreach (CalcSystem system in vm.Systems)
@@ -115,10 +121,7 @@ namespace Calculator.Tests
         [Fact]
         public void ExcelExportWritesTheGroupsAndTheConfiguration()
         {
-            var vm = NewViewModel();
-            Fill(vm.Groups[0], 0, 1, "1920 X 1080", 25, 16, CameraDetector.NoCameraDetector, typeRecord.Const, 30,
-                Display.ServerWithDisplay, twoStream.No, formFactor.Server1U);
-            vm.SolveCommand.Execute(null);
+            var vm = SolveOneGroup();
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xls");
 
             new ExcelFile().Create(vm.Calc, file);
