@@ -115,8 +115,8 @@ namespace Calculator.Model
                 return CountCamers * DetectorNotView;
             }
 
-            // && binds tighter than ||, so this reads as (Const and Server) or (Const and
-            // WorkStation).
+            // && binds tighter than ||, so this reads as (Const and ServerWithDisplay) or
+            // (Const and WorkStation).
             if (Record == typeRecord.Const && View == Display.ServerWithDisplay || Record == typeRecord.Const && View == Display.WorkStation)
             {
                 return CountCamers * ConstView;
@@ -378,7 +378,7 @@ namespace Calculator.Model
                 foreach (SingleCamers element in Computers[i].Cameras)
                 {
                     // GroupID indexes the sorted pair list. A missing record type and view default
-                    // to Const and Server.
+                    // to Const and ServerWithDisplay.
                     ram += GetNeedMemory(element.Count, UnionGroups[element.GroupID].Group.Param.TypeRecord ?? typeRecord.Const, UnionGroups[element.GroupID].Group.Param.View ?? Display.ServerWithDisplay);
                 }
                 if (ram >= needRAM)

@@ -72,8 +72,8 @@ namespace Calculator.Model
                 if (col[3]== _SceneID.ToString()) n++;
                 if (col[4]== _CodecID.ToString()) n++;
                 String rec = ((int)_record).ToString();
-                // Server and WorkStation count as display mode "1"; every other mode counts as
-                // "0".
+                // ServerWithDisplay and WorkStation count as display mode "1"; every other mode
+                // counts as "0".
                 String view = ((_view == Display.ServerWithDisplay) || (_view == Display.WorkStation) )?"1":"0";
                 // An inside detector forces record code "1", whatever the recording type is.
                 if (_InsideDetector == 1) rec = "1";
