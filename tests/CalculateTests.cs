@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Calculator.Exports;
@@ -116,6 +117,59 @@ namespace Calculator.Tests
             Assert.Empty(vm.Configurations);
             Assert.Null(vm.DiskSpace);
             Assert.Null(vm.NetworkTraffic);
+        }
+
+        [Fact]
+        public void ReadyConfigurationTakesTheSmallestCountAcrossFormFactors()
+        {
+            var vm = NewViewModel();
+            Fill(vm.Groups[0], 0, 1, "1920 X 1080", 25, 16, CameraDetector.NoCameraDetector, typeRecord.Const, 30,
+                Display.ServerWithDisplay, twoStream.Yes, formFactor.Server1U);
+            vm.Groups.Add(new InputData(Display.ServerWithDisplay, formFactor.Server4U));
+            Fill(vm.Groups[1], 0, 1, "1920 X 1080", 25, 16, CameraDetector.NoCameraDetector, typeRecord.Const, 30,
+                Display.ServerWithDisplay, twoStream.Yes, formFactor.Server4U);
+
+            vm.SolveCommand.Execute(null);
+
+            // 49 ТБ: семь корпусов 1U по 8 ТБ или два настольных по 48 ТБ
+            Configuration configuration = vm.Configurations.Single();
+            Assert.Equal(2, configuration.Count);
+            Assert.StartsWith("Видеосервер настольный", configuration.Name);
+        }
+
+        [Fact]
+        public void StatisticsLookUpTheSecondStreamWithoutLosingTheMainResolution()
+        {
+            var stata = new Stata(25, 0, 1, 0, typeRecord.Const, Display.ServerWithDisplay, "1920 X 1080");
+            var main = stata.GetInfo(false).Select(i => i.UsageCPU).ToList();
+            Assert.Equal(3, main.Count);
+            Assert.NotEqual(main, stata.GetInfo(true).Select(i => i.UsageCPU));
+            Assert.Equal(main, stata.GetInfo(false).Select(i => i.UsageCPU));
+
+            // Без разрешения ни одна строка не подходит
+            Assert.Empty(new Stata().GetInfo(false));
+        }
+
+        [Fact]
+        public void ProcessorThatCannotTakeOneCameraGivesNoVariant()
+        {
+            var group = new Group("g1", new InputData { CountCamers = 2 });
+            // 60 на камеру: ни одна камера не помещается на компьютер (до 50)
+            var pair = new UniunProcGroup(new Processor { Name = "i3-9100" }, group) { UsageCPU = 2 * 60 };
+
+            Assert.Null(new FindSolutionForGroups().GetCountSystems(new List<UniunProcGroup> { pair }));
+        }
+
+        [Fact]
+        public void GroupWithoutCamerasSortsAfterLoadedOnesAndEqualToItself()
+        {
+            var processor = new Processor { Name = "i3-9100" };
+            var empty = new UniunProcGroup(processor, new Group("g1", new InputData { CountCamers = 0 }));
+            var loaded = new UniunProcGroup(processor, new Group("g2", new InputData { CountCamers = 4 })) { UsageCPU = 8 };
+
+            Assert.Equal(0, empty.CompareTo(empty));
+            Assert.Equal(1, empty.CompareTo(loaded));
+            Assert.Equal(-1, loaded.CompareTo(empty));
         }
 
         [Fact]

@@ -214,22 +214,22 @@ namespace Calculator.ConfigurationsCalculation
                 foreach (var c in configurations)
                 {
                     // configtemp maps spare cameras to unit count. On a duplicate spare value, Add
-                    // throws and the first entry is kept.
+                    // throws and the smaller count is kept.
                     try
                     {
                         configtemp.Add(c.Value, c.Key.Count);
                     }
                     catch       //ошибка, если есть несколько значений в одной колонке
                     {
-
+                        configtemp[c.Value] = Math.Min(configtemp[c.Value], c.Key.Count);
                     }
                 }
                 // The smallest count wins; among equal counts, the smallest spare value wins. The
-                // configuration is then looked up by that spare value. For example, {5→4, 2→4,
-                // 1→6} picks spare 2 with count 4.
+                // configuration is then looked up by that spare value and count. For example, {5→4,
+                // 2→4, 1→6} picks spare 2 with count 4.
                 var tempresult = configtemp.Where(v => v.Value == configtemp.Min(x => x.Value));
                 var tempres = tempresult.Where(k => k.Key == tempresult.Min(x => x.Key)).First();
-                var r = configurations.Where(v => v.Value == tempres.Key).First();
+                var r = configurations.Where(v => v.Value == tempres.Key && v.Key.Count == tempres.Value).First();
                 config.Name = r.Key.Name;
                 config.Number = 0;
                 config.Count = r.Key.Count;

@@ -198,9 +198,9 @@ namespace Calculator.Model
             //Мы получим массив компьютеров каждый из которых будет содержать SingleCamers в котором будет сказано 2 камеры gr - id 1
             //caunt - количество камер(2) и usage - объединенная загрузка
             CalcSystem result = new CalcSystem();
-            // An empty input returns a fresh CalcSystem rather than null.
+            // An empty input gives no system.
             if (UnionGroups.Count == 0)
-                return new CalcSystem();
+                return null;
 
             result.Proc = UnionGroups[0].Proc;
             result.Count = 0;
@@ -231,6 +231,9 @@ namespace Calculator.Model
                 Double _OneCamCPU = UnionGroups[i].GetOneCamCPU();
                                 //для каждой камеры выяснить сколько может быть положно в одну машину         
                 Int32 OneCompFitCam = (Int32)(80.0 / _OneCamCPU);
+                // Not even one camera of this group fits a machine: this processor gives no system.
+                if (OneCompFitCam == 0)
+                    return null;
             //======================================================================
             //
             //              РАССЧИТАТЬ ОДНОГО ПРОЦЕССОРА. КОГДА НЕТ НИ ОДНОЙ МАШИНЫ

@@ -231,8 +231,8 @@ namespace Calculator.Model
                         InsertingProc.Add(element);
                     }
                 }
-                // GetCountSystems always returns an object. A processor with no pairs gets one
-                // with Count 0 and no Proc, which passes the limit below.
+                // GetCountSystems returns null for a processor with no pairs, or one that cannot
+                // take even one camera of a group.
                 CalcSystem sys = GetCountSystems(InsertingProc);
 
                 if (sys != null)
@@ -257,8 +257,8 @@ namespace Calculator.Model
         public CalcSystem GetCountSystems(List<UniunProcGroup> UnionGroups)
         {
             CalcSystem sys = new CalcSystem();
-            // An empty list gives a fresh system with no Proc and Count 0.
-            if (UnionGroups.Count == 0) { return new CalcSystem(); }
+            // An empty list gives no system.
+            if (UnionGroups.Count == 0) { return null; }
             // Заполнение общих данных о системе.
             sys.Proc = UnionGroups[0].Proc;
             sys.Count = 0;
@@ -283,15 +283,15 @@ namespace Calculator.Model
                 if (_comps.Count == 0)
                 {
                     // Because the list is sorted heaviest first, a zero fit here means not even
-                    // one camera of the heaviest group fits a computer. The result then has Count
-                    // 0.
+                    // one camera of the heaviest group fits a computer, so this processor gives no
+                    // system.
                     if (OneCompFitCam != 0)
                     {
                         AddComputer(UnionGroups, _comps, i, _OneCamCPU, OneCompFitCam, UnionGroups[i].Group.Param.CountCamers ?? 0);
                     }
                     else
                     {
-                        return sys;
+                        return null;
                     }
                 }
                 // Первый случай: если возможно добавить все камеры данной группы в один из имеющихся компьюетров.

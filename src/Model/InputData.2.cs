@@ -172,7 +172,7 @@ namespace Calculator.Model
             {
                 return false;
             }
-            return base.Equals(obj as InputData);
+            return Equals(obj as InputData);
         }
         
 

@@ -23,8 +23,8 @@ namespace Calculator.Model
         private DataSet _db;    
             
         /// <summary>
-        /// Only loads the database. The parameterised SetParam must run before GetInfo, which reads
-        /// _Resolution.
+        /// Only loads the database. The parameterised SetParam must run before GetInfo finds any
+        /// row.
         /// </summary>
         public Stata()
         {
@@ -46,12 +46,11 @@ namespace Calculator.Model
         {
 
             List<InfoCPU> aa = new List<InfoCPU>();
+            // The second stream is looked up at 720 X 576; the stored resolution stays as it was.
+            string resolution = twostream ? "720 X 576" : _Resolution;
 
             for (int i = 0; i < _db.Tables["statistics"].Rows.Count; i++ )
             {
-                // Overwrites the stored resolution, so it stays 720 X 576 for later calls as well.
-                if (twostream) _Resolution = "720 X 576";
-
                 // Every column must hold text, because copying into a string array casts each
                 // value.
                 string[] col = new string[_db.Tables["statistics"].Rows[i].ItemArray.Length];
@@ -66,8 +65,8 @@ namespace Calculator.Model
 
                 int n = 0;
                 // The resolution is compared without spaces and in lower case, so "720 X 576"
-                // matches "720x576".
-                if (col[1]== (_Resolution.Replace(" ", "")??"").ToLower()) n++;
+                // matches "720x576". A missing resolution matches no row.
+                if (col[1]== (resolution ?? "").Replace(" ", "").ToLower()) n++;
                 if (col[2]== _FPS.ToString()) n++;
                 if (col[3]== _SceneID.ToString()) n++;
                 if (col[4]== _CodecID.ToString()) n++;

@@ -73,10 +73,11 @@ namespace Calculator.Model
         throw new ArgumentException("Object is not a UniunProcGroup");
       double num1 = this.UsageCPU;
       int? countCamers1 = this.Group.Param.CountCamers;
-      double num2 = num1 / (double) (countCamers1.HasValue ? new int?(countCamers1.GetValueOrDefault()) : new int?(1)).Value;
+      // Zero usage counts as 0, also for a group with no cameras (0 / 0 would not compare).
+      double num2 = num1 == 0.0 ? 0.0 : num1 / (double) (countCamers1.HasValue ? new int?(countCamers1.GetValueOrDefault()) : new int?(1)).Value;
       double num3 = ((UniunProcGroup) obj).UsageCPU;
       int? countCamers2 = ((UniunProcGroup) obj).Group.Param.CountCamers;
-      double num4 = num3 / (double) (countCamers2.HasValue ? new int?(countCamers2.GetValueOrDefault()) : new int?(1)).Value;
+      double num4 = num3 == 0.0 ? 0.0 : num3 / (double) (countCamers2.HasValue ? new int?(countCamers2.GetValueOrDefault()) : new int?(1)).Value;
       if (num2 < num4)
         return 1;
       if (num2 == num4)

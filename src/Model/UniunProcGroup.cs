@@ -90,12 +90,12 @@ namespace Calculator.Model
                 throw new ArgumentException("Object is not a UniunProcGroup");
             else
             {
-                double UsageCPU1 = this.UsageCPU/(this.Group.Param.CountCamers ?? 1);
-                double UsageCPU2 = objAsPart.UsageCPU/(objAsPart.Group.Param.CountCamers ?? 1);
+                double UsageCPU1 = this.UsageCPU == 0 ? 0 : this.UsageCPU/(this.Group.Param.CountCamers ?? 1);
+                double UsageCPU2 = objAsPart.UsageCPU == 0 ? 0 : objAsPart.UsageCPU/(objAsPart.Group.Param.CountCamers ?? 1);
                 
                 // The order is reversed: a larger per-camera load sorts first, giving the
                 // heaviest-first order that GetCountSystems packs in. Unlike GetOneCamCPU, zero
-                // usage counts as 0 here.
+                // usage counts as 0 here, also for a group with no cameras.
                 if (UsageCPU1 < UsageCPU2)
                     return 1;
                 else if (UsageCPU1 == UsageCPU2)
