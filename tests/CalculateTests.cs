@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Calculator.Exports;
 using Calculator.Model;
+using Calculator.View;
 using Calculator.ViewModel;
 using NPOI.HSSF.UserModel;
 using Xunit;
@@ -170,6 +172,14 @@ namespace Calculator.Tests
             Assert.Equal(0, empty.CompareTo(empty));
             Assert.Equal(1, empty.CompareTo(loaded));
             Assert.Equal(-1, loaded.CompareTo(empty));
+        }
+
+        [Fact]
+        public void HardDiskBelowOneGigabyteIsShownInGigabytes()
+        {
+            var converter = new ByteToStringConverter { Dimension = DimensionEnum.M, IsAlign = true, IsHardDisk = true };
+
+            Assert.Equal("250 Гбайт", converter.Convert(100d, typeof(string), null, CultureInfo.InvariantCulture));
         }
 
         [Fact]

@@ -51,7 +51,7 @@ namespace Calculator.Exports
             bc.FormatDimension = FormatDimensionEnum.Byte;
             bc.IsAlign = true;
             bc.IsHardDisk = false;
-            bc.AlignValue = 3097152d;
+            bc.AlignValue = 2097152d;
             return (string)bc.Convert(val, typeof(String), null, CultureInfo.CurrentCulture);
         }
 
@@ -309,7 +309,8 @@ namespace Calculator.Exports
                             cell.SetCellValue(list[0].Parameters[maxCell].Title); //если не заморочки, а только название таблицы, то нужна замерзка
                         }
                     }
-                    if (maxCell == -1) cell.SetCellValue("");
+                    // The title row keeps its text even when the list is empty.
+                    if (maxCell == -1 && i != maxRow) cell.SetCellValue("");
                     if (i >= 0 && maxCell >= 0)
                     {
                         // A null value is written as the text NULL and skips the data style and

@@ -36,7 +36,7 @@ namespace Calculator.MailUtility
 
             if (conf.Count == 11)
             {
-                name_configure = "штуки";
+                name_configure = "штук";
             }
             else
             {
@@ -69,6 +69,8 @@ namespace Calculator.MailUtility
 
             string absolut_path = currect_path + "//" + namefile + ".eml";
             MailUtility.Save(message, absolut_path, true);
+            // Disposing the message closes the attachment, so the spreadsheet is not left locked.
+            message.Dispose();
             
             return absolut_path;
         }

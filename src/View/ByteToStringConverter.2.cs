@@ -83,7 +83,10 @@ namespace Calculator.View
             num1 = numArray[index] / num5;
           }
           else
+          {
+            num3 = 3;
             num1 = numArray[index] / 1024.0 / 1024.0 / 1024.0;
+          }
         }
         else
         {

@@ -142,6 +142,7 @@ namespace Calculator.View
 						pos = 4;
 						dval = RangeMass[NeededPos] / Tera;
 					} else {
+						pos = 3;
 						dval = RangeMass[NeededPos] / Giga;
 					}
 

@@ -214,12 +214,12 @@ namespace Calculator.View
         }
 
         /// <summary>
-        /// Going down to 1 or below, or starting above the maximum, wraps to the maximum. For days,
-        /// 1 becomes 365.
+        /// Going below 1, or starting above the maximum, wraps to the maximum. For days, 0 becomes
+        /// 365.
         /// </summary>
         private void OnCheckDownValue(object sender, UpDownEventArgs e)
         {
-            if (e.NewValue <= 1 || e.NewValue > nudMaxValues[e.NameSender])
+            if (e.NewValue < 1 || e.NewValue > nudMaxValues[e.NameSender])
                 e.NewValue = (uint)nudMaxValues[e.NameSender];
         }
 

@@ -226,10 +226,10 @@ namespace Calculator.View
 
         void OnCheckDownValue(object sender, UpDownEventArgs e)
         {
-            // e.NewValue is the proposed value. Anything at or below 1, or above the maximum (as a
-            // uint that went below zero would be), wraps to the maximum. For example, 0 on
-            // txtCountDays becomes 3650.
-            if (e.NewValue <= 1 || (long)e.NewValue > nudMaxValues[e.NameSender])
+            // e.NewValue is the proposed value. Anything below 1, or above the maximum (as a uint
+            // that went below zero would be), wraps to the maximum. For example, 0 on txtCountDays
+            // becomes 3650.
+            if (e.NewValue < 1 || (long)e.NewValue > nudMaxValues[e.NameSender])
             {
                 e.NewValue = (uint)nudMaxValues[e.NameSender];
             }
@@ -437,7 +437,7 @@ namespace Calculator.View
                 {
                     // ServerWithOutDisplay with the hardware detector forces two-stream to No and
                     // locks it.
-                    if (cbCameraDetector.SelectedItem.ToString() == CameraDetector.HardCameraDetector.GetCustomDescription())
+                    if (Convert.ToString(cbCameraDetector.SelectedItem) == CameraDetector.HardCameraDetector.GetCustomDescription())
                     {
                         cbTwoStream.SelectedItem = twoStream.No.GetCustomDescription();
                         cbTwoStream.IsEnabled = false;
@@ -527,7 +527,7 @@ namespace Calculator.View
                         cbCameraDetector.SelectedItem = CameraDetector.NoCameraDetector.GetCustomDescription();
                     }
                     else
-                        if (cbCameraDetector.SelectedItem.ToString().Equals(CameraDetector.NoCameraDetector.GetCustomDescription()))
+                        if (Convert.ToString(cbCameraDetector.SelectedItem).Equals(CameraDetector.NoCameraDetector.GetCustomDescription()))
                         {
                             cbCameraDetector.SelectedItem = CameraDetector.HardCameraDetector.GetCustomDescription();
                         }

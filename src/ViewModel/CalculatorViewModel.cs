@@ -246,7 +246,7 @@ namespace Calculator.ViewModel
                 {
                     item.CountDays = rand.Next(1, 30);
                     if (_calc.Groups.Count == 1)
-                        item.View = (Display)(rand.Next(1, 2));
+                        item.View = (Display)(rand.Next(0, 2));
                     else
                         item.View = _calc.Groups[0].View;
                     
