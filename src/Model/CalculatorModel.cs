@@ -88,9 +88,9 @@ namespace Calculator.Model
                 // Each variant is a whole alternative, so the total is split over that variant's
                 // own computers and HardDiskSpace is the disk of one of them, rounded up. The cast
                 // applies to _DiskSpace before the division, so the fraction is dropped: 10.7 on 3
-                // computers gives kk = 3, the remainder is 1, and each computer gets 4. A variant
-                // with no computer keeps the whole total.
-                int count = Math.Max(findSolutionForGroups.Systems[i].CountSystem, 1);
+                // computers gives kk = 3, the remainder is 1, and each computer gets 4. Every
+                // variant has at least one computer.
+                int count = findSolutionForGroups.Systems[i].CountSystem;
                 int kk = (int)_DiskSpace / count;
 
                 double md = (int)_DiskSpace - kk * count;
