@@ -20,7 +20,7 @@ namespace Calculator
 
     public static string Description(Enum value)
     {
-      return ReflectionHelpers.GetCustomDescription((object) value);
+      return ReflectionHelpers.GetCustomDescription(value);
     }
 
     /// <summary>
@@ -31,16 +31,16 @@ namespace Calculator
     {
       string[] names = Enum.GetNames(EnumType);
       Array values = Enum.GetValues(EnumType);
-      for (int index1 = 0; index1 < names.Length; ++index1)
+      for (int index = 0; index < names.Length; ++index)
       {
-        FieldInfo field = EnumType.GetField(names[index1]);
+        FieldInfo field = EnumType.GetField(names[index]);
         foreach (DescriptionAttribute descriptionAttribute in field.GetCustomAttributes(typeof (DescriptionAttribute), true))
         {
           if (string.Compare(descriptionAttribute.Description, description, true) == 0)
-            return values.GetValue(index1);
+            return values.GetValue(index);
         }
       }
-      return (object) null;
+      return null;
     }
 
     /// <summary>

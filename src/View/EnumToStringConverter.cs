@@ -11,8 +11,8 @@ namespace Calculator.View
     public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
       if (value == null)
-        return (object) null;
-      return (object) ReflectionHelpers.Description((Enum) value);
+        return null;
+      return ReflectionHelpers.Description((Enum) value);
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
@@ -29,7 +29,7 @@ namespace Calculator.View
           return ReflectionHelpers.StringToEnum(description, typeof (Display));
 
         default:
-          return (object) null;
+          return null;
       }
     }
   }

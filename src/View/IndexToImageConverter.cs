@@ -27,51 +27,51 @@ namespace Calculator.View
       IndexToImageConverter.ProdectionImage = new BitmapImage(new Uri("pack://application:,,,/Resources/production.jpg"));
       IndexToImageConverter.NoTextImage = new VisualBrush();
       System.Windows.Controls.Label label = new System.Windows.Controls.Label();
-      label.Content = (object) "Изображение сцены";
+      label.Content = "Изображение сцены";
       // The size is 1 because the VisualBrush stretches the label to fill whatever it paints.
       label.FontSize = 1.0;
       label.FontStyle = System.Windows.FontStyles.Oblique;
       label.FontFamily = new FontFamily("Times NewRoman");
-      label.Foreground = (System.Windows.Media.Brush) new SolidColorBrush(System.Windows.Media.Colors.Black);
-      IndexToImageConverter.NoTextImage.Visual = (System.Windows.Media.Visual) label;
+      label.Foreground = new SolidColorBrush(System.Windows.Media.Colors.Black);
+      IndexToImageConverter.NoTextImage.Visual = label;
     }
 
     public bool IsBorder { get; set; }
 
     public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-      int num = (int) value;
+      int index = (int) value;
       // In border mode only index -1, meaning no scene, gets the placeholder text. Any other index
       // gets no border brush.
       if (this.IsBorder)
       {
-        if (num != -1)
-          return (object) null;
-        return (object) IndexToImageConverter.NoTextImage;
+        if (index != -1)
+          return null;
+        return IndexToImageConverter.NoTextImage;
       }
       // Scene indexes 0 to 3 pick an image. Anything else shows none.
-      switch (num)
+      switch (index)
       {
         case 0:
-          return (object) IndexToImageConverter.YardImage;
+          return IndexToImageConverter.YardImage;
 
         case 1:
-          return (object) IndexToImageConverter.CorridorImage;
+          return IndexToImageConverter.CorridorImage;
 
         case 2:
-          return (object) IndexToImageConverter.StreetImage;
+          return IndexToImageConverter.StreetImage;
 
         case 3:
-          return (object) IndexToImageConverter.ProdectionImage;
+          return IndexToImageConverter.ProdectionImage;
 
         default:
-          return (object) null;
+          return null;
       }
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-      return (object) null;
+      return null;
     }
   }
 }

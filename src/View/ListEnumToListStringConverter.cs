@@ -17,32 +17,32 @@ namespace Calculator.View
     {
       if (this.EnumID == 0)
       {
-        List<typeRecord> list = (List<typeRecord>) value;
-        List<string> stringList1 = new List<string>();
-        foreach (Enum @enum in list)
-          stringList1.Add(ReflectionHelpers.GetCustomDescription((object) @enum));
-        return (object) stringList1;
+        List<typeRecord> records = (List<typeRecord>) value;
+        List<string> recordDescriptions = new List<string>();
+        foreach (Enum @enum in records)
+          recordDescriptions.Add(ReflectionHelpers.GetCustomDescription(@enum));
+        return recordDescriptions;
       }
       if (this.EnumID == 1)
       {
-        List<Display> list = (List<Display>) value;
-        List<string> stringList1 = new List<string>();
-        foreach (Enum @enum in list)
-          stringList1.Add(ReflectionHelpers.GetCustomDescription((object) @enum));
-        return (object) stringList1;
+        List<Display> displays = (List<Display>) value;
+        List<string> displayDescriptions = new List<string>();
+        foreach (Enum @enum in displays)
+          displayDescriptions.Add(ReflectionHelpers.GetCustomDescription(@enum));
+        return displayDescriptions;
       }
       if (this.EnumID != 2)
-        return (object) null;
-      List<CameraDetector> cameraDetectorList = (List<CameraDetector>) value;
-      List<string> stringList2 = new List<string>();
-      foreach (Enum @enum in cameraDetectorList)
-        stringList2.Add(ReflectionHelpers.GetCustomDescription((object) @enum));
-      return (object) stringList2;
+        return null;
+      List<CameraDetector> detectors = (List<CameraDetector>) value;
+      List<string> detectorDescriptions = new List<string>();
+      foreach (Enum @enum in detectors)
+        detectorDescriptions.Add(ReflectionHelpers.GetCustomDescription(@enum));
+      return detectorDescriptions;
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-      return (object) null;
+      return null;
     }
   }
 }

@@ -13,19 +13,19 @@ namespace Calculator.View
   {
     public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-      List<Size> list1 = (List<Size>) value;
+      List<Size> sizes = (List<Size>) value;
       // A null list gives null, so the bound list stays empty.
-      if (list1 == null)
-        return (object) null;
-      List<string> list2 = new List<string>();
-      for (int index = 0; index < list1.Count; ++index)
-        list2.Add(list1[index].Width.ToString() + " X " + (object) list1[index].Height);
-      return (object) list2;
+      if (sizes == null)
+        return null;
+      List<string> resolutions = new List<string>();
+      for (int index = 0; index < sizes.Count; ++index)
+        resolutions.Add(sizes[index].Width.ToString() + " X " + sizes[index].Height);
+      return resolutions;
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-      return (object) null;
+      return null;
     }
   }
 }
