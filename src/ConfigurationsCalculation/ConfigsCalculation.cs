@@ -132,7 +132,7 @@ namespace Calculator.ConfigurationsCalculation
         }
         
         //создает конфигурацию
-        public Configuration CreateConfiguration3(
+        public Configuration CreateConfiguration(
             ObservableCollection<InputData> _groups,
             ObservableCollection<CalcSystem> _systems, double hddspace)
         {
@@ -150,9 +150,9 @@ namespace Calculator.ConfigurationsCalculation
 
                 // This is the spare camera capacity of the system. It becomes the dictionary value
                 // and later the key used to pick the closest configuration.
-                int countcamer = _systems[i].OneCompFitCams - _systems[i].AverageCountCameras;
-                double hddF = HDiskConverter(new ByteToStringConverter(), hddspace);
-                string ppp = _systems[i].Proc.Name;
+                int spareCameras = _systems[i].OneCompFitCams - _systems[i].AverageCountCameras;
+                double requiredHdd = HDiskConverter(new ByteToStringConverter(), hddspace);
+                string processorName = _systems[i].Proc.Name;
                 // Every group must have FormFactor and View set, since .Value throws on null.
                 for (int j = 0; j < _groups.Count; j++)
                 {
@@ -163,41 +163,39 @@ namespace Calculator.ConfigurationsCalculation
 
                     if (_systems[i].Proc.ConfigurationTable != null)
                     {
-                        foreach (DataRow myRow in _systems[i].Proc.ConfigurationTable.AsEnumerable().Cast<DataRow>().Where
-                            (myRow => myRow["Proc"].ToString() == ppp && myRow["ComputerBody"].ToString() == formfactor && myRow["View"].ToString() == serverview))
+                        foreach (DataRow myRow in _systems[i].Proc.ConfigurationTable.AsEnumerable().Where
+                            (myRow => myRow["Proc"].ToString() == processorName && myRow["ComputerBody"].ToString() == formfactor && myRow["View"].ToString() == serverview))
                         {
                             try
                             {
-                                string A1 = myRow.Field<string>("Configuration");
-                                string A2 = myRow.Field<string>("Description");
+                                string configurationName = myRow.Field<string>("Configuration");
+                                string description = myRow.Field<string>("Description");
                                 int count = _systems[i].CountSystem;
                                 double hdd = Convert.ToDouble(myRow.Field<string>("Hdd"));
-                                int a = 0;
+                                int countByHdd = 0;
                                 // When one unit's disk is too small, the number of units is
                                 // rounded up: needing 30 with 8 per unit gives ceil(3.75) = 4. The
                                 // larger of this and the system count is used.
-                                if (hdd < hddF)
+                                if (hdd < requiredHdd)
                                 {
-                                    a = (int)Math.Ceiling(hddF / hdd);
+                                    countByHdd = (int)Math.Ceiling(requiredHdd / hdd);
                                 }
 
-                                count = Math.Max(count, a);
+                                count = Math.Max(count, countByHdd);
                                 // When a name and count repeat, the first matching row wins.
-                                if (!configurations.ContainsKey(new Conf(A1, A2, count)))
+                                if (!configurations.ContainsKey(new Conf(configurationName, description, count)))
                                 {
-                                    configurations.Add(new Conf(A1, A2, count), countcamer);
+                                    configurations.Add(new Conf(configurationName, description, count), spareCameras);
                                 }
                             }
                             catch
                             {
                                 // Any failure, such as an Hdd value that does not parse, falls
                                 // back to the system count without the disk check.
-                                string A1 = myRow.Field<string>("Configuration");
-                                string A2 = myRow.Field<string>("Description");
-                                Conf tmp = new Conf(myRow.Field<string>("Configuration"), myRow.Field<string>("Description"), _systems[i].CountSystem);
-                                if (!configurations.ContainsKey(tmp))
+                                Conf key = new Conf(myRow.Field<string>("Configuration"), myRow.Field<string>("Description"), _systems[i].CountSystem);
+                                if (!configurations.ContainsKey(key))
                                 {
-                                    configurations.Add(tmp, countcamer);
+                                    configurations.Add(key, spareCameras);
                                 }
                             }
                         }
@@ -210,30 +208,30 @@ namespace Calculator.ConfigurationsCalculation
             if (configurations.Count > 0)
             {
                 //выбирается ближайшая к рассчитанной конфигурации в пределах колонки
-                Dictionary<int, int> configtemp = new Dictionary<int, int>();
+                Dictionary<int, int> countBySpare = new Dictionary<int, int>();
                 foreach (var c in configurations)
                 {
-                    // configtemp maps spare cameras to unit count. On a duplicate spare value, Add
-                    // throws and the smaller count is kept.
+                    // countBySpare maps spare cameras to unit count. On a duplicate spare value,
+                    // Add throws and the smaller count is kept.
                     try
                     {
-                        configtemp.Add(c.Value, c.Key.Count);
+                        countBySpare.Add(c.Value, c.Key.Count);
                     }
                     catch       //ошибка, если есть несколько значений в одной колонке
                     {
-                        configtemp[c.Value] = Math.Min(configtemp[c.Value], c.Key.Count);
+                        countBySpare[c.Value] = Math.Min(countBySpare[c.Value], c.Key.Count);
                     }
                 }
                 // The smallest count wins; among equal counts, the smallest spare value wins. The
                 // configuration is then looked up by that spare value and count. For example, {5→4,
                 // 2→4, 1→6} picks spare 2 with count 4.
-                var tempresult = configtemp.Where(v => v.Value == configtemp.Min(x => x.Value));
-                var tempres = tempresult.Where(k => k.Key == tempresult.Min(x => x.Key)).First();
-                var r = configurations.Where(v => v.Value == tempres.Key && v.Key.Count == tempres.Value).First();
-                config.Name = r.Key.Name;
+                var smallestCounts = countBySpare.Where(v => v.Value == countBySpare.Min(x => x.Value));
+                var best = smallestCounts.Where(k => k.Key == smallestCounts.Min(x => x.Key)).First();
+                var chosen = configurations.Where(v => v.Value == best.Key && v.Key.Count == best.Value).First();
+                config.Name = chosen.Key.Name;
                 config.Number = 0;
-                config.Count = r.Key.Count;
-                config.Descr = r.Key.Desc;
+                config.Count = chosen.Key.Count;
+                config.Descr = chosen.Key.Desc;
             }
             return config;
         }

@@ -24,12 +24,12 @@ namespace Calculator.MailUtility
             // The timestamp keeps successive spreadsheets from overwriting each other. The path is
             // relative, so it resolves against the current directory, as the .eml path below does
             // explicitly.
-            var Path = namefile + "_" + DateTime.Now.ToString("ddMM_yyyy_HHmmss") + ".xls";
+            var xlsPath = namefile + "_" + DateTime.Now.ToString("ddMM_yyyy_HHmmss") + ".xls";
 
             ConfigsCalculation cc = new ConfigsCalculation();
-            Configuration conf = cc.CreateConfiguration3(calc.Groups, calc.Systems, calc.DiskSpace);
+            Configuration conf = cc.CreateConfiguration(calc.Groups, calc.Systems, calc.DiskSpace);
             ExcelFile file = new ExcelFile();
-            file .Create(calc, Path);
+            file.Create(calc, xlsPath);
 
             string name_configure = "";
             int num = conf.Count;
@@ -65,7 +65,7 @@ namespace Calculator.MailUtility
             message.IsBodyHtml = false;
             // The spreadsheet must already have been written by Create above, because the
             // attachment is opened from the same path.
-            message.Attachments.Add(new Attachment(Path));
+            message.Attachments.Add(new Attachment(xlsPath));
 
             string absolut_path = currect_path + "//" + namefile + ".eml";
             MailUtility.Save(message, absolut_path, true);

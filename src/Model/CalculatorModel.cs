@@ -88,19 +88,19 @@ namespace Calculator.Model
                 // Each variant is a whole alternative, so the total is split over that variant's
                 // own computers and HardDiskSpace is the disk of one of them, rounded up. The cast
                 // applies to _DiskSpace before the division, so the fraction is dropped: 10.7 on 3
-                // computers gives kk = 3, the remainder is 1, and each computer gets 4. Every
-                // variant has at least one computer.
+                // computers gives diskPerComputer = 3, the remainder is 1, and each computer gets 4.
+                // Every variant has at least one computer.
                 int count = findSolutionForGroups.Systems[i].CountSystem;
-                int kk = (int)_DiskSpace / count;
+                int diskPerComputer = (int)_DiskSpace / count;
 
-                double md = (int)_DiskSpace - kk * count;
-                findSolutionForGroups.Systems[i].HardDiskSpace = md == 0 ? kk : kk + 1;
+                double remainder = (int)_DiskSpace - diskPerComputer * count;
+                findSolutionForGroups.Systems[i].HardDiskSpace = remainder == 0 ? diskPerComputer : diskPerComputer + 1;
                 // Results are appended; earlier systems stay unless Clear was called before.
                 _systems.Add(findSolutionForGroups.Systems[i]);
             }
 
 
-            Configuration c = new ConfigsCalculation().CreateConfiguration3(_groups, _systems, _DiskSpace);
+            Configuration c = new ConfigsCalculation().CreateConfiguration(_groups, _systems, _DiskSpace);
             _configurations.Add(c);
         }
 

@@ -65,18 +65,18 @@ namespace Calculator.Model
 
         public override string ToString()
         {
-            string temp = "";
-            double x = 0;
+            string names = "";
+            double sum = 0;
             foreach (UniunProcGroup element in Groups)
             {
-                temp += element.Group.Name + " ";
+                names += element.Group.Name + " ";
                 // A missing camera count makes the quotient null and adds 1. The text lists the
                 // group names, then the summed per-camera load, e.g. "g1 g2 : 12.5".
                 double? value = element.UsageCPU / element.Group.Param.CountCamers;
-                x += (value != null) ? value.Value : 1;
+                sum += (value != null) ? value.Value : 1;
             }
 
-            return temp + ": " + x;
+            return names + ": " + sum;
         }
 
         /// <summary>
@@ -141,35 +141,34 @@ namespace Calculator.Model
         private double UpdateRam(double RAM)
         {
             double result = 0;
-            double temp = 0;
-            double GB = 0;
+            double megabytes = 0;
+            double divisions = 0;
             if (RAM >= 1024)
             {
                 result = RAM / 1024.0;
-                GB++;
+                divisions++;
             }
             if (result >= 1024)
             {
                 result = result / 1024.0;
-                GB++;
+                divisions++;
             }
-            if (GB == 1)
+            if (divisions == 1)
             {
-                temp = 1024 + ((Math.Truncate(result / 512) + 1) * 512);
+                megabytes = 1024 + ((Math.Truncate(result / 512) + 1) * 512);
             }
             else
             {
-                temp = 1024 + ((Math.Truncate(result) + 1) * 1024);
+                megabytes = 1024 + ((Math.Truncate(result) + 1) * 1024);
             }
-            temp = temp / 1024;
-            return temp;
+            return megabytes / 1024;
         }
 
         public void AllocateRAM()
         {
             // Works in place, so a second call divides and converts again.
-            double temp = RAM / Count;
-            RAM = UpdateRam(temp);
+            double perComputer = RAM / Count;
+            RAM = UpdateRam(perComputer);
         }
 
         public int NumberSystem

@@ -184,31 +184,31 @@ namespace Calculator.Model
                     // missing from the list gives -1, and the indexer then throws. The pair keeps
                     // the instance from Processors, which the reference test further down relies
                     // on.
-                    bool TwoType = Groups[i].Param.BoolTwoStream;
+                    bool UseTwoStream = Groups[i].Param.BoolTwoStream;
 
                     // Для разных типов процессоров заполняем процессорную тяжесть - считаем разные типы на разных процессорах.
-                    foreach (InfoCPU cpuInfo in stat.GetInfo(TwoType))
+                    foreach (InfoCPU cpuInfo in stat.GetInfo(UseTwoStream))
                     {
                         // Поиск процессора по имени.
                         int FindProcInListIdx = Processors.IndexOf(new Processor() { Name = cpuInfo.NameProcessor });
                         // Добавление процессора и группы камер в UnionGroups.
-                        UniunProcGroup tmp = new UniunProcGroup(Processors[FindProcInListIdx], Groups[i]);
+                        UniunProcGroup pair = new UniunProcGroup(Processors[FindProcInListIdx], Groups[i]);
                         // Если групп двойных потоков записи константный и детектор, то учитывку их особо.
-                        if (TwoType)
+                        if (UseTwoStream)
                         {
                             // A missing usage or camera count makes the product null, which counts
                             // as 0. With two streams, the group's load is the sum of both streams
                             // over all cameras.
                             double? value = cpuInfo.UsageCPU * Groups[i].Param.CountCamers;
                             double? twoValue = cpuInfo.TwoUsageCPU * Groups[i].Param.CountCamers;
-                            tmp.UsageCPU = ((value != null) ? value.Value : 0) + ((twoValue != null) ? twoValue.Value : 0);
+                            pair.UsageCPU = ((value != null) ? value.Value : 0) + ((twoValue != null) ? twoValue.Value : 0);
                         }
                         else
                         {
                             double? value = cpuInfo.UsageCPU * Groups[i].Param.CountCamers;
-                            tmp.UsageCPU = (value != null) ? value.Value : 0;
+                            pair.UsageCPU = (value != null) ? value.Value : 0;
                         }
-                        UnionGroups.Add(tmp);
+                        UnionGroups.Add(pair);
                     }
                 }
             }

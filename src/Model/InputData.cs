@@ -412,19 +412,19 @@ namespace Calculator.Model
             {
                 return false;
             }
-            int ind = 0;
+            int matches = 0;
 
-            if (NameScene == other.NameScene) { ind++; }
-            if (Codec == other.Codec) { ind++; }
-            if (Resolution == other.Resolution) { ind++; }
-            if (ViewCDetector == other.ViewCDetector) { ind++; }
-            if (FPS == other.FPS) { ind++; }
-            if (CountDays == other.CountDays) { ind++; }
-            if (TypeRecord == other.TypeRecord) { ind++; }
-            if (View == other.View) { ind++; }
+            if (NameScene == other.NameScene) { matches++; }
+            if (Codec == other.Codec) { matches++; }
+            if (Resolution == other.Resolution) { matches++; }
+            if (ViewCDetector == other.ViewCDetector) { matches++; }
+            if (FPS == other.FPS) { matches++; }
+            if (CountDays == other.CountDays) { matches++; }
+            if (TypeRecord == other.TypeRecord) { matches++; }
+            if (View == other.View) { matches++; }
 
             // 8 is the number of comparisons above; it must change together with them.
-            if (ind != 8) { return false; }
+            if (matches != 8) { return false; }
 
             return true;
         }

@@ -45,7 +45,7 @@ namespace Calculator.Model
         public ICollection<InfoCPU> GetInfo(bool twostream)
         {
 
-            List<InfoCPU> aa = new List<InfoCPU>();
+            List<InfoCPU> cpuInfos = new List<InfoCPU>();
             // The second stream is looked up at 720 X 576; the stored resolution stays as it was.
             string resolution = twostream ? "720 X 576" : _Resolution;
 
@@ -58,33 +58,33 @@ namespace Calculator.Model
                 _db.Tables["statistics"].Rows[i].ItemArray.CopyTo(col,0);
                 
                 // Column 7 uses a comma as decimal separator; "12,5" gives 12.5.
-                NumberFormatInfo s = new NumberFormatInfo();
-                s.NumberDecimalSeparator = ",";
-                double f = Convert.ToDouble(_db.Tables["statistics"].Rows[i].ItemArray[7], s);
+                NumberFormatInfo format = new NumberFormatInfo();
+                format.NumberDecimalSeparator = ",";
+                double usageCPU = Convert.ToDouble(_db.Tables["statistics"].Rows[i].ItemArray[7], format);
                 if (col[0][0] == '\n') col[0] = col[0].Substring(1);
 
-                int n = 0;
+                int matches = 0;
                 // The resolution is compared without spaces and in lower case, so "720 X 576"
                 // matches "720x576". A missing resolution matches no row.
-                if (col[1]== (resolution ?? "").Replace(" ", "").ToLower()) n++;
-                if (col[2]== _FPS.ToString()) n++;
-                if (col[3]== _SceneID.ToString()) n++;
-                if (col[4]== _CodecID.ToString()) n++;
+                if (col[1]== (resolution ?? "").Replace(" ", "").ToLower()) matches++;
+                if (col[2]== _FPS.ToString()) matches++;
+                if (col[3]== _SceneID.ToString()) matches++;
+                if (col[4]== _CodecID.ToString()) matches++;
                 String rec = ((int)_record).ToString();
                 // ServerWithDisplay and WorkStation count as display mode "1"; every other mode
                 // counts as "0".
                 String view = ((_view == Display.ServerWithDisplay) || (_view == Display.WorkStation) )?"1":"0";
                 // An inside detector forces record code "1", whatever the recording type is.
                 if (_InsideDetector == 1) rec = "1";
-                if (col[5] == rec) n++;
-                if (col[6] == view) n++;
+                if (col[5] == rec) matches++;
+                if (col[6] == view) matches++;
 
                 // A row is kept only when all six key columns match exactly.
-                if (n == 6) 
-                    aa.Add(new InfoCPU(){ NameProcessor=col[0], UsageCPU=f, TwoUsageCPU=0 });
+                if (matches == 6) 
+                    cpuInfos.Add(new InfoCPU(){ NameProcessor=col[0], UsageCPU=usageCPU, TwoUsageCPU=0 });
                 
             }
-            return aa;       
+            return cpuInfos;       
         }
         #endregion
 
