@@ -97,7 +97,7 @@ namespace Calculator.Exports
         {
             string[] arrVersion = { "Калькулятор, версия" };
             string[] arrGroups = { "Сцена", "Кодек", "Разрешение", "Частота кадров","Количество камер", "Дней в архиве",  "Тип записи","Режим просмотра", "Второй видеопоток", "Детектор движения камер" };
-            string[] arrSyste = { "№", "Количество камер", "Количество компьютеров", "Место на диске", "Необходимое количество памяти", "Процессор" };
+            string[] arrSystems = { "№", "Количество камер", "Количество компьютеров", "Место на диске", "Необходимое количество памяти", "Процессор" };
             string[] arrNet = {"Сетевой трафик (Мбит/с)", "Архив"};
             string[] arrGeneral = { "Количество камер", "Дней в архиве (макс.)", "Архив", "Трафик" };
             string[] arrCameras = { "Количество камер", "Разрешение", "Кодек", "Частота кадров", "Дней в архиве", "Тип записи", "Режим просмотра", "Второй видеопоток", "Форм-фактор"};
@@ -139,7 +139,7 @@ namespace Calculator.Exports
                 case TypeData.Systems:
                     for (int i = 0; i < calc.Systems.Count; i++)
                     {
-                        CalcSystems calcSys = new CalcSystems(arrSyste);
+                        CalcSystems calcSys = new CalcSystems(arrSystems);
                         calcSys.Parameters[0].Value = calc.Systems[i].NumberSystem;
                         calcSys.Parameters[1].Value = calc.Systems[i].AverageCountCameras;
                         calcSys.Parameters[2].Value = calc.Systems[i].CountSystem;
@@ -258,7 +258,6 @@ namespace Calculator.Exports
         /// <returns>возвращает новый№ первую строку</returns>
         private int CreateTableInExcel(int x,int y, List<CalcSystems> list, HSSFWorkbook wb, HSSFSheet sh, int width, short height, short colorbacktitle, string titlename, short colorbackname, int count) 
         {
-            int startY = y;
             int maxRow = -2; //с -2 для того, чтобы добавить в эксель таблицу замерзки + заголовок, с -1 для того, чтобы добавить в эксель таблицу замерзки
             int maxCell = 0; //для того, что не вылететь, если не хватает данных в список для экспорта в excel
             string titleName = null; //для названия таблицы, которое вставляем не каждую строчку, а одинарную
@@ -293,8 +292,7 @@ namespace Calculator.Exports
                         {
                             titleName = titlename; //тайтл нужно только в первый цикл
                         }
-                        HSSFCellStyle style2 = newstyle(wb, 11, 400, colorbackname);
-                        cell.CellStyle = style2;
+                        cell.CellStyle = newstyle(wb, 11, 400, colorbackname);
                         cell.SetCellValue(titleName);
                         titleName = titlename;
                     }
@@ -302,8 +300,7 @@ namespace Calculator.Exports
                     // index -1 and data starts right after the title.
                     if(i == -1 && colorbacktitle > -1)
                     {
-                        HSSFCellStyle style2 = newstyle(wb, 11, 400, colorbacktitle);
-                        cell.CellStyle = style2;
+                        cell.CellStyle = newstyle(wb, 11, 400, colorbacktitle);
                         if (maxCell != -1)
                         {
                             cell.SetCellValue(list[0].Parameters[maxCell].Title); //если не заморочки, а только название таблицы, то нужна замерзка
@@ -320,8 +317,7 @@ namespace Calculator.Exports
                             cell.SetCellValue("NULL");
                             continue;
                         }
-                        HSSFCellStyle style3 = newstyle(wb, 11, 400);
-                        cell.CellStyle = style3;
+                        cell.CellStyle = newstyle(wb, 11, 400);
                         // Row height is in twips (1/20 pt): 300 is 15 pt, 4800 is 240 pt.
                         cell.Row.Height = height;
                         // Int32 and Double become numeric cells so Excel can total them; every
@@ -348,7 +344,7 @@ namespace Calculator.Exports
             // Returns the row after the last data row, counting title and header. Two items at y =
             // 0 return 4; callers add 1, so one blank row separates tables. Without a header this
             // is one row past the real end.
-            return y = y + (list.Count+2);
+            return y + (list.Count+2);
         }
 
 

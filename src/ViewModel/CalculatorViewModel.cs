@@ -206,11 +206,11 @@ namespace Calculator.ViewModel
                 
             SendLetter letter = new SendLetter();
 
-            // Whatever string Send returns is opened through the shell by Process.Start.
-            string str = letter.Send(_calc, "configuration", "someone@yourdomain.com",
+            // Whatever path Send returns is opened through the shell by Process.Start.
+            string emlPath = letter.Send(_calc, "configuration", "someone@yourdomain.com",
                 "sales@vendor.example", "Запрос цены на сервер видеонаблюдения");
 
-            Process.Start(str);
+            Process.Start(emlPath);
         }
 
         /// <summary>
@@ -309,7 +309,7 @@ namespace Calculator.ViewModel
         public void ClearData()
         {
             // Index -1 stands for all groups. The handler can cancel the clear through Cansel.
-            ClearEventArgs e = new ClearEventArgs((int)-1);
+            ClearEventArgs e = new ClearEventArgs(-1);
             OnDeleteAllGroup(this, e);   //посылается событие на очистку GUI
 
             if (e.Cansel)
