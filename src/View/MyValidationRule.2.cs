@@ -68,36 +68,36 @@ namespace Calculator.View
                 handler(this, new ValidEventArgs());
                 return new ValidationResult(true, null);
             }
-            string val = value.ToString();
-            string error1 = "Пожалуйста, выбирите из списка!";
-            string error2 = "Пожалуйста, введите значение.";
-            string error3 = "Пожалуйста, введите целочисленное и положительное значение!";
-            string error4 = String.Format("Значение должно быть больше 0 и меньше {0}", Maximum);
-            if (val == null)
+            string input = value.ToString();
+            string ErrNotFromList = "Пожалуйста, выбирите из списка!";
+            string ErrEmpty = "Пожалуйста, введите значение.";
+            string ErrNotPositiveInteger = "Пожалуйста, введите целочисленное и положительное значение!";
+            string ErrOutOfRange = String.Format("Значение должно быть больше 0 и меньше {0}", Maximum);
+            if (input == null)
             {
                 handler(this, new ValidEventArgs());
                 return new ValidationResult(true, null);
 
             }
-            if (val == "")
+            if (input == "")
             {
-                ValidationResult result = IsComboBox ? new ValidationResult(false, error1) : new ValidationResult(false, error2);
+                ValidationResult result = IsComboBox ? new ValidationResult(false, ErrNotFromList) : new ValidationResult(false, ErrEmpty);
                 handler(this, new ValidEventArgs(true));
                 return result;
             }
 
-            UInt32 user;
-            bool r = UInt32.TryParse(val, out user);
+            UInt32 number;
+            bool isOk = UInt32.TryParse(input, out number);
             // Combo boxes skip the numeric checks; any non-empty value passes.
             if (!IsComboBox)
             {
-                if (!r)
+                if (!isOk)
                 {
                     // Digits with an optional minus are an integer that UInt32 rejected, such as
                     // "-5", and get the range message. Anything else, such as "abc" or "1.5", gets
                     // the integer message.
                     Regex risNumber = new Regex(@"^(-?\d+)$");
-                    ValidationResult result = risNumber.IsMatch(val) ? new ValidationResult(false, error4) : new ValidationResult(false, error3);
+                    ValidationResult result = risNumber.IsMatch(input) ? new ValidationResult(false, ErrOutOfRange) : new ValidationResult(false, ErrNotPositiveInteger);
                     handler(this, new ValidEventArgs(true));
                     return result;
                 }
@@ -105,10 +105,10 @@ namespace Calculator.View
                 {
                     // The accepted range is 1..Maximum-1. With Maximum 100, values 1..99 pass. A
                     // Maximum of 0 or 1 rejects every value.
-                    if (user <= 0 || user >= Maximum)
+                    if (number <= 0 || number >= Maximum)
                     {
                         handler(this, new ValidEventArgs(true));
-                        return new ValidationResult(false, error4);
+                        return new ValidationResult(false, ErrOutOfRange);
                     }
                 }
             }

@@ -31,10 +31,10 @@ namespace Calculator.View
                 return new ValidationResult(true, null);
             }
             String input = value.ToString();
-            String ErrMsg = "Пожалуйста, выбирите из списка!";
-            String ErrMsg0 = "Пожалуйста, введите значение.";
-            String ErrMsg1 = "Пожалуйста, введите целочисленное и положительное значение!";
-            String ErrMsg2 = String.Format("Значение должно быть больше 0 и меньше {0}", Maximum);
+            String ErrNotFromList = "Пожалуйста, выбирите из списка!";
+            String ErrEmpty = "Пожалуйста, введите значение.";
+            String ErrNotPositiveInteger = "Пожалуйста, введите целочисленное и положительное значение!";
+            String ErrOutOfRange = String.Format("Значение должно быть больше 0 и меньше {0}", Maximum);
 
             if (input == null)
             {
@@ -44,13 +44,13 @@ namespace Calculator.View
             if (input == "")
             {
                 // Empty input always fails. The message depends on whether the field is a list.
-                ValidationResult val = IsComboBox ? new ValidationResult(false, ErrMsg) : new ValidationResult(false, ErrMsg0);
+                ValidationResult result = IsComboBox ? new ValidationResult(false, ErrNotFromList) : new ValidationResult(false, ErrEmpty);
                 OnValidate(this, new ValidEventArgs(true));
-                return val;
+                return result;
             }
 
-            UInt32 value1;
-            Boolean isOk = UInt32.TryParse(input, out value1);
+            UInt32 number;
+            Boolean isOk = UInt32.TryParse(input, out number);
             // For a list, any non-empty text passes without a number check.
             if (!IsComboBox)
             {
@@ -59,17 +59,17 @@ namespace Calculator.View
                     // An integer that failed to parse, such as "-5" or one over UInt32.MaxValue,
                     // gets the range message. Other text, such as "12a", gets the integer message.
                     Regex regex = new Regex(@"^(-?\d+)$");
-                    ValidationResult val = regex.IsMatch(input) ? new ValidationResult(false, ErrMsg2) : new ValidationResult(false, ErrMsg1);
+                    ValidationResult result = regex.IsMatch(input) ? new ValidationResult(false, ErrOutOfRange) : new ValidationResult(false, ErrNotPositiveInteger);
                     OnValidate(this, new ValidEventArgs(true));
-                    return val;
+                    return result;
                 }
                 //min значение - 1
-                if (value1 < 1 || value1 >= Maximum)
+                if (number < 1 || number >= Maximum)
                 {
                     // The accepted range is 1 to Maximum − 1. With Maximum 100, both 0 and 100
                     // fail.
                     OnValidate(this, new ValidEventArgs(true));
-                    return new ValidationResult(false, ErrMsg2);
+                    return new ValidationResult(false, ErrOutOfRange);
                 }
             }
             OnValidate(this, new ValidEventArgs());
