@@ -136,13 +136,13 @@ namespace Calculator.View
 							Mod++;
 						Format = Mod + " по {0:0} {1}{2}";
 						dval = 10;
-						pos = 4;
+						pos = (int)DimensionEnum.T;
 
 					} else if (NeededPos > 6) {
-						pos = 4;
+						pos = (int)DimensionEnum.T;
 						dval = RangeMass[NeededPos] / Tera;
 					} else {
-						pos = 3;
+						pos = (int)DimensionEnum.G;
 						dval = RangeMass[NeededPos] / Giga;
 					}
 

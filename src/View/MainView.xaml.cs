@@ -218,7 +218,7 @@ namespace Calculator.View
             // Stepping past the maximum wraps back to 1. For example, 61 on txtFrameRate becomes
             // 1. e.NameSender must be one of the three names in nudMaxValues, or the indexer
             // throws KeyNotFoundException.
-            if ((long)e.NewValue > nudMaxValues[e.NameSender])
+            if (e.NewValue > nudMaxValues[e.NameSender])
             {
                 e.NewValue = 1;
             }
@@ -229,7 +229,7 @@ namespace Calculator.View
             // e.NewValue is the proposed value. Anything below 1, or above the maximum (as a uint
             // that went below zero would be), wraps to the maximum. For example, 0 on txtCountDays
             // becomes 3650.
-            if (e.NewValue < 1 || (long)e.NewValue > nudMaxValues[e.NameSender])
+            if (e.NewValue < 1 || e.NewValue > nudMaxValues[e.NameSender])
             {
                 e.NewValue = (uint)nudMaxValues[e.NameSender];
             }
@@ -648,7 +648,7 @@ namespace Calculator.View
         }
         #endregion
 
-        private void test()
+        private void solveAllCombinations()
         {
             for (int indexScene = 0; indexScene < cbNameScene.Items.Count; indexScene++)
             {
@@ -713,7 +713,7 @@ namespace Calculator.View
             }
         }
 
-        private void test2()
+        private void solveAllCombinationsRecordTypeFirst()
         {
             for (int indexScene = 0; indexScene < cbNameScene.Items.Count; indexScene++)
             {
@@ -833,7 +833,7 @@ namespace Calculator.View
                 }
             }
         }
-        private void test3()
+        private void solveSelectedCombinations()
         {
             // Retention is fixed at 30 days for the whole run.
             txtCountDays.Dispatcher.Invoke(new Action(() => { txtCountDays.Text = 30.ToString(); }));
@@ -911,10 +911,10 @@ namespace Calculator.View
 
         private void button_Click(object sender, RoutedEventArgs e)
         {
-            // test3 runs on its own thread. Each control change goes through a synchronous
-            // Dispatcher.Invoke, so every step is applied on the UI thread before the next one
-            // starts.
-            var t = new Thread(test3);
+            // solveSelectedCombinations runs on its own thread. Each control change goes through a
+            // synchronous Dispatcher.Invoke, so every step is applied on the UI thread before the
+            // next one starts.
+            var t = new Thread(solveSelectedCombinations);
             t.Start();
         }
     }
