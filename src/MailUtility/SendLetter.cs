@@ -32,7 +32,7 @@ namespace Calculator.MailUtility
             file.Create(calc, xlsPath);
 
             string name_configure = "";
-            int num = conf.Count;
+            int lastDigit = conf.Count;
 
             if (conf.Count == 11)
             {
@@ -45,9 +45,9 @@ namespace Calculator.MailUtility
                 // "штуки", 25 gives "штук", and 101 stays 101 and gives "штук".
                 if (conf.Count.ToString().Length==2)
                 {
-                    num = conf.Count - (conf.Count / 10) * 10;
+                    lastDigit = conf.Count - (conf.Count / 10) * 10;
                 }
-                if (num == 1)
+                if (lastDigit == 1)
                 {
                     name_configure = "штуки";
                 }
