@@ -26,30 +26,30 @@ namespace Calculator.Model
     /// </summary>
     private double UpdateRam(double RAM)
     {
-      double num1 = 0.0;
-      double num2 = 0.0;
-      double num3 = 0.0;
+      double result = 0.0;
+      double megabytes = 0.0;
+      double divisions = 0.0;
       if (RAM >= 1024.0)
       {
-        num1 = RAM / 1024.0;
-        ++num3;
+        result = RAM / 1024.0;
+        ++divisions;
       }
-      if (num1 >= 1024.0)
+      if (result >= 1024.0)
       {
-        num1 /= 1024.0;
-        ++num3;
+        result /= 1024.0;
+        ++divisions;
       }
-      if (num3 == 1.0)
-        num2 = 1024.0 + (Math.Truncate(num1 / 512.0) + 1.0) * 512.0;
+      if (divisions == 1.0)
+        megabytes = 1024.0 + (Math.Truncate(result / 512.0) + 1.0) * 512.0;
       else
-        num2 = 1024.0 + (Math.Truncate(num1) + 1.0) * 1024.0;
-      return num2 / 1024.0;
+        megabytes = 1024.0 + (Math.Truncate(result) + 1.0) * 1024.0;
+      return megabytes / 1024.0;
     }
 
     public void AllocateRAM()
     {
       // Count must be nonzero. The total is split per machine before it is rounded.
-      this.RAM = this.UpdateRam(this.RAM / (double) this.Count);
+      this.RAM = this.UpdateRam(this.RAM / this.Count);
     }
 
     public int NumberSystem
@@ -100,7 +100,7 @@ namespace Calculator.Model
     {
       get
       {
-        return (double) this._HardDisk;
+        return this._HardDisk;
       }
       set
       {
@@ -111,12 +111,12 @@ namespace Calculator.Model
 
     public override string ToString()
     {
-      return string.Format("[{0}]x{1}", (object) this.Proc.Name, (object) this.Count);
+      return string.Format("[{0}]x{1}", this.Proc.Name, this.Count);
     }
 
     public object Clone()
     {
-      return (object) new CalcSystem() { Proc = this.Proc, Count = this.Count, RAM = this.RAM };
+      return new CalcSystem() { Proc = this.Proc, Count = this.Count, RAM = this.RAM };
     }
   }
 }

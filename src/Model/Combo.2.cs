@@ -45,24 +45,21 @@ namespace Calculator.Model
         group.Clone();
         combo.Groups.Add(group);
       }
-      return (object) combo;
+      return combo;
     }
 
     public override string ToString()
     {
-      string str = "";
-      double num1 = 0.0;
+      string names = "";
+      double sum = 0.0;
       foreach (UniunProcGroup group in this.Groups)
       {
-        str = str + group.Group.Name + " ";
-        double num2 = num1;
-        double usageCpu = group.UsageCPU;
-        int? countCamers = group.Group.Param.CountCamers;
-        double? nullable = countCamers.HasValue ? new double?(usageCpu / (double) countCamers.GetValueOrDefault()) : new double?();
+        names = names + group.Group.Name + " ";
+        double? value = group.UsageCPU / group.Group.Param.CountCamers;
         // A group with no camera count adds 1.0 to the shown total.
-        num1 = num2 + (nullable.HasValue ? nullable.GetValueOrDefault() : 1.0);
+        sum += value ?? 1.0;
       }
-      return str + ": " + (object) num1;
+      return names + ": " + sum;
     }
 
     /// <summary>
@@ -71,21 +68,16 @@ namespace Calculator.Model
     /// </summary>
     internal bool IncludeOnlyThisGroups(List<UniunProcGroup> _Groups)
     {
-      int num1 = 0;
+      int count = 0;
       if (_Groups.Count == this.Groups.Count)
       {
         foreach (UniunProcGroup uniunProcGroup in _Groups)
         {
           if (this.Groups.IndexOf(uniunProcGroup) != -1)
-            ++num1;
+            ++count;
         }
       }
-      int num2;
-      if (num1 == _Groups.Count)
-        num2 = 1;
-      else
-        num2 = 0;
-      return num2 != 0;
+      return count == _Groups.Count;
     }
   }
 }

@@ -30,27 +30,27 @@ namespace Calculator.Model
     {
       Scene scene = default (Scene);
       scene.FrameSize = frameSize;
-      int index1 = this.NameScenes.IndexOf(name);
-      if (index1 == -1)
+      int nameID = this.NameScenes.IndexOf(name);
+      if (nameID == -1)
       {
         this.NameScenes.Add(name);
-        index1 = this.NameScenes.Count - 1;
+        nameID = this.NameScenes.Count - 1;
       }
-      scene.NameID = index1;
-      int index2 = this.MyResolutions.IndexOf(resolution);
-      if (index2 == -1)
+      scene.NameID = nameID;
+      int resolutionID = this.MyResolutions.IndexOf(resolution);
+      if (resolutionID == -1)
       {
         this.MyResolutions.Add(resolution);
-        index2 = this.MyResolutions.Count - 1;
+        resolutionID = this.MyResolutions.Count - 1;
       }
-      scene.ResolutionID = index2;
-      int index3 = this.Codecs.IndexOf(codec);
-      if (index3 == -1)
+      scene.ResolutionID = resolutionID;
+      int codecID = this.Codecs.IndexOf(codec);
+      if (codecID == -1)
       {
         this.Codecs.Add(codec);
-        index3 = this.Codecs.Count - 1;
+        codecID = this.Codecs.Count - 1;
       }
-      scene.CodecID = index3;
+      scene.CodecID = codecID;
       this.AllScene.Add(scene);
     }
 
@@ -77,16 +77,16 @@ namespace Calculator.Model
     public uint FindFrameSize(int NameSceneID, int CodecID, int ResolutionID)
     {
       // uint.MaxValue means no scene matches all three IDs. Callers have to check for it.
-      uint num = uint.MaxValue;
+      uint res = uint.MaxValue;
       foreach (Scene scene in this.AllScene)
       {
         if (scene.NameID == NameSceneID && scene.CodecID == CodecID && scene.ResolutionID == ResolutionID)
         {
-          num = scene.FrameSize;
+          res = scene.FrameSize;
           break;
         }
       }
-      return num;
+      return res;
     }
 
     public List<string> SceneNames
@@ -129,22 +129,19 @@ namespace Calculator.Model
     {
       if (Resolution == null)
         return -1;
-      string[] strArray = Resolution.Split(new char[1]
-      {
-        'X'
-      });
-      int width = int.Parse(strArray[0]);
-      int height = int.Parse(strArray[1]);
-      int num = -1;
+      string[] Splitter = Resolution.Split('X');
+      int width = int.Parse(Splitter[0]);
+      int height = int.Parse(Splitter[1]);
+      int res = -1;
       for (int index = 0; index < this.MyResolutions.Count; ++index)
       {
         if (width == this.MyResolutions[index].Width && height == this.MyResolutions[index].Height)
         {
-          num = index;
+          res = index;
           break;
         }
       }
-      return num;
+      return res;
     }
   }
 }

@@ -28,14 +28,9 @@ namespace Calculator.Model
     /// </summary>
     public bool Equals(UniunProcGroup other)
     {
-      bool flag1 = this.Proc == other.Proc;
-      bool flag2 = this.Group == other.Group;
-      int num;
-      if (flag1)
-        num = flag2 ? 1 : 0;
-      else
-        num = 0;
-      return num != 0;
+      bool EqualProc = this.Proc == other.Proc;
+      bool EqualGroup = this.Group == other.Group;
+      return EqualProc && EqualGroup;
     }
 
     public double GetOneCamCPU()
@@ -44,11 +39,9 @@ namespace Calculator.Model
       // from a real load.
       if (this.UsageCPU == 0.0)
         return -1.0;
-      double usageCpu = this.UsageCPU;
       // A group with no camera count is treated as one camera, so the whole load counts as
       // per-camera.
-      int? countCamers = this.Group.Param.CountCamers;
-      return usageCpu / (double) (countCamers.HasValue ? countCamers.GetValueOrDefault() : 1);
+      return this.UsageCPU / (this.Group.Param.CountCamers ?? 1);
     }
 
     public override string ToString()
@@ -58,7 +51,7 @@ namespace Calculator.Model
 
     public object Clone()
     {
-      return (object) new UniunProcGroup() { Proc = (Processor) this.Proc.Clone(), NeedRAM = this.NeedRAM, UsageCPU = this.UsageCPU, Group = (Group) this.Group.Clone() };
+      return new UniunProcGroup() { Proc = (Processor) this.Proc.Clone(), NeedRAM = this.NeedRAM, UsageCPU = this.UsageCPU, Group = (Group) this.Group.Clone() };
     }
 
     /// <summary>
@@ -71,18 +64,15 @@ namespace Calculator.Model
         return 1;
       if (!(obj is UniunProcGroup))
         throw new ArgumentException("Object is not a UniunProcGroup");
-      double num1 = this.UsageCPU;
-      int? countCamers1 = this.Group.Param.CountCamers;
+      UniunProcGroup other = (UniunProcGroup) obj;
       // Zero usage counts as 0, also for a group with no cameras (0 / 0 would not compare).
-      double num2 = num1 == 0.0 ? 0.0 : num1 / (double) (countCamers1.HasValue ? new int?(countCamers1.GetValueOrDefault()) : new int?(1)).Value;
-      double num3 = ((UniunProcGroup) obj).UsageCPU;
-      int? countCamers2 = ((UniunProcGroup) obj).Group.Param.CountCamers;
-      double num4 = num3 == 0.0 ? 0.0 : num3 / (double) (countCamers2.HasValue ? new int?(countCamers2.GetValueOrDefault()) : new int?(1)).Value;
-      if (num2 < num4)
+      double UsageCPU1 = this.UsageCPU == 0.0 ? 0.0 : this.UsageCPU / (this.Group.Param.CountCamers ?? 1);
+      double UsageCPU2 = other.UsageCPU == 0.0 ? 0.0 : other.UsageCPU / (other.Group.Param.CountCamers ?? 1);
+      if (UsageCPU1 < UsageCPU2)
         return 1;
-      if (num2 == num4)
+      if (UsageCPU1 == UsageCPU2)
         return 0;
-      return num2 > num4 ? -1 : -1;
+      return -1;
     }
   }
 }

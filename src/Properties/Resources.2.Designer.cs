@@ -25,7 +25,7 @@ namespace Calculator.Properties
     {
       get
       {
-        if (object.ReferenceEquals((object) Calculator.Properties.Resources.resourceMan, (object) null))
+        if (object.ReferenceEquals(Calculator.Properties.Resources.resourceMan, null))
           Calculator.Properties.Resources.resourceMan = new ResourceManager("Calculator.Properties.Resources", typeof (Calculator.Properties.Resources).Assembly);
         return Calculator.Properties.Resources.resourceMan;
       }

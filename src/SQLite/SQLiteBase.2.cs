@@ -17,12 +17,12 @@ namespace Calculator.SQLite
       // a connection that was not opened.
       if (File.Exists(pathfilename))
       {
-        this.connection = new SQLiteConnection(string.Format("Data Source={0};", (object) pathfilename));
+        this.connection = new SQLiteConnection(string.Format("Data Source={0};", pathfilename));
         this.connection.Open();
       }
       else
       {
-        int num = (int) MessageBox.Show("Невозможно открыть базу данных SQLite - " + pathfilename + ".", Assembly.GetExecutingAssembly().GetName().Name);
+        MessageBox.Show("Невозможно открыть базу данных SQLite - " + pathfilename + ".", Assembly.GetExecutingAssembly().GetName().Name);
         Environment.Exit(0);
       }
     }
@@ -31,9 +31,9 @@ namespace Calculator.SQLite
     {
       // The two SELECTs fill Tables[0] and Tables[1] in this order. The renaming below relies on
       // that.
-      SQLiteDataAdapter selectCommand = new SQLiteDataAdapter("SELECT * FROM processors;SELECT * FROM statistics;", this.connection);
+      SQLiteDataAdapter dataAdapter = new SQLiteDataAdapter("SELECT * FROM processors;SELECT * FROM statistics;", this.connection);
       DataSet dataSet = new DataSet("statistics");
-      selectCommand.Fill(dataSet);
+      dataAdapter.Fill(dataSet);
       dataSet.Tables[0].TableName = "processors";
       dataSet.Tables[1].TableName = "statistics";
       return dataSet;

@@ -23,106 +23,106 @@ namespace Calculator.View
     public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
       if (value == null || !(value is double))
-        return (object) null;
-      double num1 = (double) value;
-      if (num1 < 0.0)
-        return (object) null;
-      string str1 = this._format == FormatDimensionEnum.Bit ? "бит" : "байт";
+        return null;
+      double dval = (double) value;
+      if (dval < 0.0)
+        return null;
+      string StrFormat = this._format == FormatDimensionEnum.Bit ? "бит" : "байт";
       // Dimension is the unit the input is already in. The loop divides by 1024 until the value is
-      // under 1024, and num3 records the resulting unit.
-      int num2 = (int) this._dimension;
-      int num3 = 0;
+      // under 1024, and pos records the resulting unit.
+      int dim = (int) this._dimension;
+      int pos = 0;
       // AlignValue is added before scaling, so it is in the input's unit.
       if (this._IsAlign)
-        num1 += this._AlignValue;
-      for (int index = num2; index < 6; ++index)
+        dval += this._AlignValue;
+      for (int index = dim; index < 6; ++index)
       {
-        if (num1 < 1024.0)
+        if (dval < 1024.0)
         {
-          num3 = index;
+          pos = index;
           break;
         }
-        num1 /= 1024.0;
+        dval /= 1024.0;
       }
-      string str2 = "{0:0.00} {1}{2}";
+      string Format = "{0:0.00} {1}{2}";
       if (this._IsAlign)
       {
         if (this._IsHardDisk)
         {
-          str2 = "{0:0.#} {1}{2}";
-          double num4 = Math.Pow(1024.0, 3.0);
-          double num5 = Math.Pow(1024.0, 4.0);
+          Format = "{0:0.#} {1}{2}";
+          double Giga = Math.Pow(1024.0, 3.0);
+          double Tera = Math.Pow(1024.0, 4.0);
           // This converts back to the base unit so the value can be compared with the standard
           // disk sizes in the table.
-          double num6 = num1 * Math.Pow(1024.0, (double) num3);
-          double[] numArray = new double[13]{ 250.0 * num4, 300.0 * num4, 450.0 * num4, 500.0 * num4, 600.0 * num4, 750.0 * num4, 900.0 * num4, 1.0 * num5, 2.0 * num5, 3.0 * num5, 4.0 * num5, 5.0 * num5, 6.0 * num5 };
-          int index = -1;
-          for (int i = 0; i < numArray.Length; ++i)
+          double ValToByte = dval * Math.Pow(1024.0, pos);
+          double[] RangeMass = new double[13]{ 250.0 * Giga, 300.0 * Giga, 450.0 * Giga, 500.0 * Giga, 600.0 * Giga, 750.0 * Giga, 900.0 * Giga, 1.0 * Tera, 2.0 * Tera, 3.0 * Tera, 4.0 * Tera, 5.0 * Tera, 6.0 * Tera };
+          int NeededPos = -1;
+          for (int i = 0; i < RangeMass.Length; ++i)
           {
-            if (num6 <= numArray[i])
+            if (ValToByte <= RangeMass[i])
             {
-              index = i;
+              NeededPos = i;
               break;
             }
           }
           // Above 6 T the size is shown as a count of 6 T disks, rounded up. For example, 14 T
           // gives 3 "по 6 ТБ".
-          if (index == -1)
+          if (NeededPos == -1)
           {
-            double num7 = Math.Truncate(num1 / 6.0);
-            double num8 = num1 - 6.0 * num7;
-            if (num8 != 0.0)
-              ++num7;
-            str2 = num7.ToString() + " по {0:0} {1}{2}";
-            num1 = 6.0;
-            num3 = 4;
+            double Mod = Math.Truncate(dval / 6.0);
+            double rest = dval - 6.0 * Mod;
+            if (rest != 0.0)
+              ++Mod;
+            Format = Mod.ToString() + " по {0:0} {1}{2}";
+            dval = 6.0;
+            pos = (int) DimensionEnum.T;
           }
-          else if (index > 6)
+          else if (NeededPos > 6)
           {
-            num3 = 4;
-            num1 = numArray[index] / num5;
+            pos = (int) DimensionEnum.T;
+            dval = RangeMass[NeededPos] / Tera;
           }
           else
           {
-            num3 = 3;
-            num1 = numArray[index] / 1024.0 / 1024.0 / 1024.0;
+            pos = (int) DimensionEnum.G;
+            dval = RangeMass[NeededPos] / Giga;
           }
         }
         else
         {
           // RAM snaps to the nearest standard size between two steps. For example, 5 between 4 and
           // 6 gives 6. 3.4 between 3 and 4 gives 4, because the half-gap rounds to 0.
-          double[] numArray = new double[10]{ 2.5, 3.0, 4.0, 6.0, 8.0, 12.0, 16.0, 32.0, 48.0, 64.0 };
-          for (int index = 1; index < numArray.Length; ++index)
+          double[] RangeMass = new double[10]{ 2.5, 3.0, 4.0, 6.0, 8.0, 12.0, 16.0, 32.0, 48.0, 64.0 };
+          for (int index = 1; index < RangeMass.Length; ++index)
           {
-            if (num1 <= numArray[index] && num1 >= numArray[index - 1])
+            if (dval <= RangeMass[index] && dval >= RangeMass[index - 1])
             {
-              double num4 = Math.Round((numArray[index] - numArray[index - 1]) / 2.0, 0);
-              if (num1 < numArray[index - 1] + num4)
+              double Range = Math.Round((RangeMass[index] - RangeMass[index - 1]) / 2.0, 0);
+              if (dval < RangeMass[index - 1] + Range)
               {
-                num1 = numArray[index - 1] + Math.Truncate(num4);
+                dval = RangeMass[index - 1] + Math.Truncate(Range);
                 break;
               }
-              num1 = numArray[index];
+              dval = RangeMass[index];
               break;
             }
           }
           // Anything below the smallest step is raised to 2.5.
-          if (num1 < numArray[0])
-            num1 = numArray[0];
-          str2 = "{0:0.#} {1}{2}";
+          if (dval < RangeMass[0])
+            dval = RangeMass[0];
+          Format = "{0:0.#} {1}{2}";
         }
       }
-      string str3 = string.Format(str2, (object) num1, (object) ByteToStringConverter.GetCharDimensionEnum((DimensionEnum) num3), (object) str1);
+      string strFin = string.Format(Format, dval, ByteToStringConverter.GetCharDimensionEnum((DimensionEnum) pos), StrFormat);
       // A string parameter is used as an outer format that wraps the result.
       if (parameter == null || !(parameter is string))
-        return (object) str3;
-      return (object) string.Format((string) parameter, (object) str3);
+        return strFin;
+      return string.Format((string) parameter, strFin);
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-      return (object) null;
+      return null;
     }
 
     private static string GetCharDimensionEnum(DimensionEnum Dim)
